@@ -1,0 +1,32 @@
+using System.Net;
+using System.Net.Sockets;
+using ExchangeServer;
+using OfficeClassLibrary1;
+using Xunit;
+
+// OfficeConnection keeps its connection in static fields: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace OfficeClassLibrary1.Tests
+{
+    internal static class StandIn
+    {
+        public static string FreeUrl()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return "http://127.0.0.1:" + port + "/EWS/";
+        }
+
+        // Starts a stand-in with a new mailbox and connects the library to it.
+        public static Mailbox StartAndConnect()
+        {
+            var mailbox = new Mailbox(FreeUrl(), "user", "secret");
+            mailbox.Start();
+            Assert.True(new OfficeConnection().connectToExchange(4, "user", "secret", mailbox.Url));
+            return mailbox;
+        }
+    }
+}
