@@ -1,5 +1,7 @@
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Xml.Linq;
 using ExchangeServer;
 using OfficeClassLibrary1;
 using Xunit;
@@ -27,6 +29,13 @@ namespace OfficeClassLibrary1.Tests
             mailbox.Start();
             Assert.True(new OfficeConnection().connectToExchange(4, "user", "secret", mailbox.Url));
             return mailbox;
+        }
+
+        // The value of the extended property with this tag, as the stand-in stored it.
+        public static string ExtendedProperty(XElement item, int tag)
+        {
+            return item.Element("ExtendedProperties").Elements()
+                .Single(p => p.Element("PropertyDefinition").Element("Tag").Value == tag.ToString()).Element("Value").Value;
         }
     }
 }

@@ -13,6 +13,7 @@ namespace OfficeClassLibrary1
        bool setExtendedProperty(int tag, int dataType, object value);
        void setMessageFlags(int flag);
        void setReceivedTime(DateTime receivedDate);
+       void setImportance(int importance);
 
     }
 }
