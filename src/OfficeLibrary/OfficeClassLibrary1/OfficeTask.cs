@@ -161,6 +161,10 @@ namespace OfficeClassLibrary1
                 {
                     task.Recurrence = rec.AddRecurrence(rec.recPattern);
                 }
+                if (emlPath != null)
+                {
+                    task.MimeContent = new MimeContent("UTF-8", System.IO.File.ReadAllBytes(emlPath));
+                }
 
                
                 task.Save(WellKnownFolderName.Tasks);
