@@ -117,7 +117,7 @@ namespace ExchangeServer
                     XElement item = request.Elements().Single();
                     item.SetAttributeValue("Id", Guid.NewGuid().ToString("N"));
                     target.Items.Add(item);
-                    Console.WriteLine("stored " + item.Name + " '" + item.Element("Subject")?.Value + "' in " + target.DisplayName);
+                    Console.WriteLine("stored " + item.Name + " " + item.Attribute("Id").Value + " in " + target.DisplayName);
                     return new XElement("Item", item.Attribute("Id"));
                 default:
                     throw new InvalidOperationException("The request " + request.Name + " is not known.");
