@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using System.Xml.XPath;
 using ExchangeServer;
 using Xunit;
 
@@ -41,16 +40,11 @@ namespace OfficeClassLibrary1.Tests
 
             XElement item = Assert.Single(mailbox.Root.Children.Single(f => f.DisplayName == "Calendar").Items);
             Assert.Equal("Appointment", item.Name);
-            foreach (var (path, value) in new[]
-            {
+            StandIn.AssertValues(item,
                 ("Subject", "Review"), ("Start", "2027-01-04T09:00:00"), ("End", "2027-01-04T10:00:00"), ("Location", "Room 1"),
                 ("StartTimeZone", "Europe/Berlin"), ("EndTimeZone", "Europe/London"), ("Organizer/Address", "boss@example.com"),
                 ("ReminderMinutesBeforeStart", "15"), ("LegacyFreeBusyStatus", "Busy"), ("Body/BodyType", "HTML"),
-                ("Body/Text", "<b>Agenda</b>"), ("MimeContent/Content", Convert.ToBase64String(File.ReadAllBytes(ics))),
-            })
-            {
-                Assert.Equal(value, item.XPathSelectElement(path).Value);
-            }
+                ("Body/Text", "<b>Agenda</b>"), ("MimeContent/Content", Convert.ToBase64String(File.ReadAllBytes(ics))));
             Assert.Equal(new[] { "a@example.com", "b@example.com" }, item.Element("RequiredAttendees").Elements().Select(e => e.Value));
             Assert.Equal(new[] { "c@example.com" }, item.Element("OptionalAttendees").Elements().Select(e => e.Value));
             XElement[] attachments = item.Element("Attachments").Elements().ToArray();

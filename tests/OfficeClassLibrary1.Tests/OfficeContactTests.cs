@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using System.Xml.XPath;
 using ExchangeServer;
 using Xunit;
 
@@ -60,8 +59,7 @@ namespace OfficeClassLibrary1.Tests
             Assert.Equal(2, contacts.Items.Count);
             XElement item = contacts.Items[0];
             Assert.Equal("Contact", item.Name);
-            foreach (var (path, value) in new[]
-            {
+            StandIn.AssertValues(item,
                 ("GivenName", "Ada"), ("MiddleName", "B."), ("Surname", "Lovelace"), ("DisplayName", "Ada B. Lovelace"),
                 ("Initials", "ABL"), ("NickName", "Ada"), ("CompanyName", "Engines Ltd"), ("JobTitle", "Analyst"),
                 ("Department", "Research"), ("PhoneNumbers/BusinessPhone", "111"), ("PhoneNumbers/MobilePhone", "222"),
@@ -73,11 +71,7 @@ namespace OfficeClassLibrary1.Tests
                 ("Birthday", "1815-12-10T00:00:00"), ("WeddingAnniversary", "1835-07-08T00:00:00"),
                 ("FileAsMapping", "CompanySurnameGivenName"), ("Body/BodyType", "Text"), ("Body/Text", "Met at the salon."),
                 ("Attachments/FileAttachment/Name", "notes.txt"), ("Attachments/FileAttachment/Content", Convert.ToBase64String(File.ReadAllBytes(attachment))),
-                ("ContactPicture/Content", "AQID"),
-            })
-            {
-                Assert.Equal(value, item.XPathSelectElement(path).Value);
-            }
+                ("ContactPicture/Content", "AQID"));
             Assert.Equal(new[] { "Friends", "Work" }, item.Element("Categories").Elements().Select(e => e.Value));
             Assert.Equal(new[] { "Byron", "Annabella" }, item.Element("Children").Elements().Select(e => e.Value));
             Assert.Equal("Countess", StandIn.ExtendedProperty(item, 0x3A45));

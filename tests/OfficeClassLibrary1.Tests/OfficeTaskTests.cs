@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
-using System.Xml.XPath;
 using ExchangeServer;
 using Xunit;
 
@@ -50,15 +49,10 @@ namespace OfficeClassLibrary1.Tests
             Assert.Equal(2, tasks.Items.Count);
             XElement item = tasks.Items[0];
             Assert.Equal("Task", item.Name);
-            foreach (var (path, value) in new[]
-            {
+            StandIn.AssertValues(item,
                 ("Subject", "Report"), ("Body/Text", "Write it."), ("StartDate", "2027-02-01T00:00:00"), ("DueDate", "2027-02-15T00:00:00"),
                 ("CompleteDate", "2027-02-14T00:00:00"), ("Status", "Completed"), ("PercentComplete", "50"), ("TotalWork", "120"),
-                ("ActualWork", "60"), ("Attachments/FileAttachment/Name", "sheet.csv"), ("Recurrence/DayOfMonth", "15"), ("MimeContent/Content", Convert.ToBase64String(File.ReadAllBytes(eml))),
-            })
-            {
-                Assert.Equal(value, item.XPathSelectElement(path).Value);
-            }
+                ("ActualWork", "60"), ("Attachments/FileAttachment/Name", "sheet.csv"), ("Recurrence/DayOfMonth", "15"), ("MimeContent/Content", Convert.ToBase64String(File.ReadAllBytes(eml))));
             Assert.Equal("MonthlyPattern", (string)item.Element("Recurrence").Attribute("Type"));
             Assert.NotNull(item.Element("Flag"));
             Assert.Equal("7", StandIn.ExtendedProperty(item, 0x8104));

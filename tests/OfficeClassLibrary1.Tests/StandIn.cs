@@ -2,6 +2,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Xml.Linq;
+using System.Xml.XPath;
 using ExchangeServer;
 using OfficeClassLibrary1;
 using Xunit;
@@ -29,6 +30,15 @@ namespace OfficeClassLibrary1.Tests
             mailbox.Start();
             Assert.True(new OfficeConnection().connectToExchange(4, "user", "secret", mailbox.Url));
             return mailbox;
+        }
+
+        // Each path below the stored item holds its value.
+        public static void AssertValues(XElement item, params (string Path, string Value)[] expected)
+        {
+            foreach (var (path, value) in expected)
+            {
+                Assert.Equal(value, item.XPathSelectElement(path).Value);
+            }
         }
 
         // The value of the extended property with this tag, as the stand-in stored it.
