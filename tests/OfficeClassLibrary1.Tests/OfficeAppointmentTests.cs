@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Xml.Linq;
 using ExchangeServer;
 using Xunit;
@@ -33,6 +34,7 @@ namespace OfficeClassLibrary1.Tests
             appointment.setReminderMinutesBeforeStart(15);
             appointment.setBusyStatus(2);
             appointment.setHTMLBody("<b>Agenda</b>");
+            appointment.setRTFBody("{\\rtf1 A}");
             appointment.setAttachment("ignored", agenda, false, null, 5);
             appointment.setAttachment("logo.png", logo, true, "logo@review", 1);
             appointment.setIcs(ics);
@@ -45,6 +47,8 @@ namespace OfficeClassLibrary1.Tests
                 ("StartTimeZone", "Europe/Berlin"), ("EndTimeZone", "Europe/London"), ("Organizer/Address", "boss@example.com"),
                 ("ReminderMinutesBeforeStart", "15"), ("LegacyFreeBusyStatus", "Busy"), ("Body/BodyType", "HTML"),
                 ("Body/Text", "<b>Agenda</b>"), ("MimeContent/Content", Convert.ToBase64String(File.ReadAllBytes(ics))));
+            Assert.Equal(new byte[] { 21, 0, 0, 0, 9, 0, 0, 0, 0x4D, 0x45, 0x4C, 0x41, 0, 0, 0, 0 }.Concat(Encoding.ASCII.GetBytes("{\\rtf1 A}")),
+                Convert.FromBase64String(StandIn.ExtendedProperty(item, 0x1009)));
             Assert.Equal(new[] { "a@example.com", "b@example.com" }, item.Element("RequiredAttendees").Elements().Select(e => e.Value));
             Assert.Equal(new[] { "c@example.com" }, item.Element("OptionalAttendees").Elements().Select(e => e.Value));
             XElement[] attachments = item.Element("Attachments").Elements().ToArray();

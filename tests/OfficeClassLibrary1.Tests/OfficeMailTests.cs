@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text;
 using System.Xml.Linq;
 using ExchangeServer;
 using Xunit;
@@ -37,7 +39,9 @@ namespace OfficeClassLibrary1.Tests
             Assert.Equal("High", item.Element("Importance").Value);
             Assert.Equal("1", StandIn.ExtendedProperty(item, 3591));
             Assert.Equal("2026-03-04T05:06:07", StandIn.ExtendedProperty(item, 3590));
-            Assert.Equal("{\\rtf1 Hi}", StandIn.ExtendedProperty(item, 4105));
+            // PR_RTF_COMPRESSED holds the RTF uncompressed: the sizes, "MELA", a zero CRC, then the text.
+            Assert.Equal(new byte[] { 22, 0, 0, 0, 10, 0, 0, 0, 0x4D, 0x45, 0x4C, 0x41, 0, 0, 0, 0 }.Concat(Encoding.ASCII.GetBytes("{\\rtf1 Hi}")),
+                Convert.FromBase64String(StandIn.ExtendedProperty(item, 4105)));
             Assert.Equal("Hello", StandIn.ExtendedProperty(item, 0x0037));
 
             var lost = new OfficeMail();

@@ -135,8 +135,8 @@ namespace OfficeClassLibrary1
 			{
 				if (rtfBody != null)
 				{
-					ExtendedPropertyDefinition prop = new ExtendedPropertyDefinition(0x1009, MapiPropertyType.String);
-					appointment.SetExtendedProperty(prop, rtfBody);
+					ExtendedPropertyDefinition prop = new ExtendedPropertyDefinition(0x1009, MapiPropertyType.Binary);
+					appointment.SetExtendedProperty(prop, CompressedRtf.FromRtf(rtfBody));
 				}
 			}
 			catch (Exception e)

@@ -24,7 +24,7 @@ namespace OfficeClassLibrary1
         {
             if (rtfBody != null)
             {
-                email.SetExtendedProperty(new ExtendedPropertyDefinition(4105, MapiPropertyType.String), rtfBody);
+                email.SetExtendedProperty(new ExtendedPropertyDefinition(4105, MapiPropertyType.Binary), CompressedRtf.FromRtf(rtfBody));
             }
         }
 
