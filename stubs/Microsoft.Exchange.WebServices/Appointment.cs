@@ -32,7 +32,8 @@ namespace Microsoft.Exchange.WebServices.Data
         public string Location { get => Get<string>(); set => Set(value); }
         public bool IsOnlineMeeting { get => Get<bool>(); set => Set(value); }
         public string MeetingWorkspaceUrl { get => Get<string>(); set => Set(value); }
-        public EmailAddress Organizer => GetOrAdd<EmailAddress>();
+        // Read-only: the server sets it, so a new appointment has none.
+        public EmailAddress Organizer => Get<EmailAddress>();
         public string NetShowUrl { get => Get<string>(); set => Set(value); }
         public List<string> OptionalAttendees => GetOrAdd<List<string>>();
         public List<string> RequiredAttendees => GetOrAdd<List<string>>();

@@ -44,9 +44,10 @@ namespace OfficeClassLibrary1.Tests
             Assert.Equal("Appointment", item.Name);
             StandIn.AssertValues(item,
                 ("Subject", "Review"), ("Start", "2027-01-04T09:00:00"), ("End", "2027-01-04T10:00:00"), ("Location", "Room 1"),
-                ("StartTimeZone", "Europe/Berlin"), ("EndTimeZone", "Europe/London"), ("Organizer/Address", "boss@example.com"),
+                ("StartTimeZone", "Europe/Berlin"), ("EndTimeZone", "Europe/London"),
                 ("ReminderMinutesBeforeStart", "15"), ("LegacyFreeBusyStatus", "Busy"), ("Body/BodyType", "HTML"),
                 ("Body/Text", "<b>Agenda</b>"), ("MimeContent/Content", Convert.ToBase64String(File.ReadAllBytes(ics))));
+            Assert.Equal("boss@example.com", StandIn.ExtendedProperty(item, 0x0065));
             Assert.Equal(new byte[] { 21, 0, 0, 0, 9, 0, 0, 0, 0x4D, 0x45, 0x4C, 0x41, 0, 0, 0, 0 }.Concat(Encoding.ASCII.GetBytes("{\\rtf1 A}")),
                 Convert.FromBase64String(StandIn.ExtendedProperty(item, 0x1009)));
             Assert.Equal(new[] { "a@example.com", "b@example.com" }, item.Element("RequiredAttendees").Elements().Select(e => e.Value));

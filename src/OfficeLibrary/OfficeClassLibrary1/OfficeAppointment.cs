@@ -92,7 +92,8 @@ namespace OfficeClassLibrary1
 
 		public void setMeetingOrganizer(string organizerEmail)
 		{
-			appointment.Organizer.Address = organizerEmail;
+			// Organizer is read-only: the organizer goes in PR_SENT_REPRESENTING_EMAIL_ADDRESS.
+			appointment.SetExtendedProperty(new ExtendedPropertyDefinition(0x0065, MapiPropertyType.String), organizerEmail);
 		}
 
 		public void setNetShowUrl(string netShowUrl)
