@@ -36,6 +36,7 @@ weekly.setRecurrenceType(1);
 weekly.setStartTime(start);
 weekly.setInterval(1);
 weekly.setDayOfWeekMask(2);
+weekly.setPatternStartDate(start.Date);
 weekly.setOccurrences(10);
 IOfficeAppointment appointment = new OfficeAppointment();
 appointment.setSubject("Weekly review");

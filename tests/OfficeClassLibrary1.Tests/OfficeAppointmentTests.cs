@@ -97,9 +97,9 @@ namespace OfficeClassLibrary1.Tests
                 names.Select(name => recurrence.Element(name)?.Value).Prepend(recurrence.Attribute("Type").Value).ToArray();
             DateTime outlookNoEnd = new DateTime(4501, 1, 1);
 
-            // Weekly: the mask's bits become the days; never ends.
+            // Weekly: the mask's bits become the days; starts on the pattern's start date, not the start time's; never ends.
             XElement weekly = Saved(1, 2 | 8 | 32, 0, false, true, outlookNoEnd);
-            Assert.Equal(new[] { "WeeklyPattern", "2027-01-04T00:00:00", "2", null, null }, Fields(weekly, "StartDate", "Interval", "NumberOfOccurrences", "EndDate"));
+            Assert.Equal(new[] { "WeeklyPattern", "2027-01-05T00:00:00", "2", null, null }, Fields(weekly, "StartDate", "Interval", "NumberOfOccurrences", "EndDate"));
             Assert.Equal(new[] { "Monday", "Wednesday", "Friday" }, weekly.Element("DaysOfTheWeek").Elements().Select(e => e.Value));
 
             // Month-nth: the weekday mask and instance 5 become Weekday and Last; ends after the occurrences.
@@ -109,6 +109,9 @@ namespace OfficeClassLibrary1.Tests
             // Year-nth: mask 127 and instance 1 become Day and First, in the month.
             Assert.Equal(new[] { "RelativeYearlyPattern", "Day", "First", "March" },
                 Fields(Saved(6, 127, 1, false, true, outlookNoEnd), "DayOfTheWeek", "DayOfTheWeekIndex", "Month"));
+
+            // Yearly: the month and the pattern's start date.
+            Assert.Equal(new[] { "YearlyPattern", "2027-01-05T00:00:00", "March" }, Fields(Saved(5, 0, 0, false, true, outlookNoEnd), "StartDate", "Month"));
 
             // Regenerate: the regeneration pattern of the type; an end date before 4500-09-01 ends it then.
             Assert.Equal(new[] { "DailyRegenerationPattern", "2027-01-05T00:00:00", null, "2027-03-01T00:00:00" },

@@ -200,7 +200,7 @@ namespace OfficeClassLibrary1
 
 
 
-                    recurrence = new Microsoft.Exchange.WebServices.Data.Recurrence.WeeklyPattern(recp.StartTime, recp.Interval, daysOfTheWeek);
+                    recurrence = new Microsoft.Exchange.WebServices.Data.Recurrence.WeeklyPattern(recp.PatternStartDate, recp.Interval, daysOfTheWeek);
                 }
             }
             else if (olType == OfficeRecurrenceType.olRecursYearly)
@@ -211,7 +211,7 @@ namespace OfficeClassLibrary1
                 }
                 else
                 {
-                    recurrence = new Microsoft.Exchange.WebServices.Data.Recurrence.YearlyPattern(recp.StartTime, (Microsoft.Exchange.WebServices.Data.Month)recp.MonthOfYear, recp.DayOfMonth);
+                    recurrence = new Microsoft.Exchange.WebServices.Data.Recurrence.YearlyPattern(recp.PatternStartDate, (Microsoft.Exchange.WebServices.Data.Month)recp.MonthOfYear, recp.DayOfMonth);
                 }
             }
             else if (olType == OfficeRecurrenceType.olRecursYearNth)
