@@ -37,7 +37,7 @@ weekly.setStartTime(start);
 weekly.setInterval(1);
 weekly.setDayOfWeekMask(2);
 weekly.setPatternStartDate(start.Date);
-weekly.setOccurrences(10);
+weekly.setPatternEndDate(start.Date.AddDays(70));
 IOfficeAppointment appointment = new OfficeAppointment();
 appointment.setSubject("Weekly review");
 appointment.setStart(start);

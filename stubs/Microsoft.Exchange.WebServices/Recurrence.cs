@@ -25,7 +25,15 @@ namespace Microsoft.Exchange.WebServices.Data
         public int? NumberOfOccurrences
         {
             get => numberOfOccurrences;
-            set { numberOfOccurrences = value; endDate = null; }
+            set
+            {
+                if (value < 1)
+                {
+                    throw new ArgumentException("NumberOfOccurrences must be greater than 0.");
+                }
+                numberOfOccurrences = value;
+                endDate = null;
+            }
         }
 
         public DateTime? EndDate

@@ -73,7 +73,7 @@ namespace OfficeClassLibrary1.Tests
         {
             Mailbox mailbox = StandIn.StartAndConnect();
             MailFolder calendar = mailbox.Root.Children.Single(f => f.DisplayName == "Calendar");
-            XElement Saved(int type, int mask, int instance, bool regenerate, bool noEnd, DateTime patternEnd)
+            XElement Saved(int type, int mask, int instance, bool regenerate, bool noEnd, DateTime patternEnd, int occurrences = 10)
             {
                 IOfficeRecurrence recurrence = new OfficeRecurrence();
                 recurrence.setRecurrenceType(type);
@@ -84,7 +84,7 @@ namespace OfficeClassLibrary1.Tests
                 recurrence.setPatternEndDate(patternEnd);
                 recurrence.setInterval(2);
                 recurrence.setMonthOfYear(3);
-                recurrence.setOccurrences(10);
+                recurrence.setOccurrences(occurrences);
                 recurrence.setStartTime(new DateTime(2027, 1, 4));
                 recurrence.setPatternStartDate(new DateTime(2027, 1, 5));
                 IOfficeAppointment appointment = new OfficeAppointment();
@@ -113,9 +113,9 @@ namespace OfficeClassLibrary1.Tests
             // Yearly: the month and the pattern's start date.
             Assert.Equal(new[] { "YearlyPattern", "2027-01-05T00:00:00", "March" }, Fields(Saved(5, 0, 0, false, true, outlookNoEnd), "StartDate", "Month"));
 
-            // Regenerate: the regeneration pattern of the type; an end date before 4500-09-01 ends it then.
+            // Regenerate: the regeneration pattern of the type; an end date before 4500-09-01 ends it then, with no count set.
             Assert.Equal(new[] { "DailyRegenerationPattern", "2027-01-05T00:00:00", null, "2027-03-01T00:00:00" },
-                Fields(Saved(0, 0, 0, true, false, new DateTime(2027, 3, 1)), "StartDate", "NumberOfOccurrences", "EndDate"));
+                Fields(Saved(0, 0, 0, true, false, new DateTime(2027, 3, 1), 0), "StartDate", "NumberOfOccurrences", "EndDate"));
         }
     }
 }

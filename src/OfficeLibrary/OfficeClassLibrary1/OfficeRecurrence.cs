@@ -274,7 +274,10 @@ namespace OfficeClassLibrary1
             {
                 if (recp.NoEndDate == false)
                 {
-                    recurrence.NumberOfOccurrences = recp.Occurrences;
+                    if (recp.Occurrences > 0)
+                    {
+                        recurrence.NumberOfOccurrences = recp.Occurrences;
+                    }
                     DateTime dt = new DateTime(4500, 9, 1);
 
                     if (dt.Subtract(recp.PatternEndDate).TotalMilliseconds > 0)
