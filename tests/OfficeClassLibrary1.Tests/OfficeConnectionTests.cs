@@ -34,6 +34,10 @@ namespace OfficeClassLibrary1.Tests
             Assert.Single(inbox.Children);
             Assert.Single(projects.Children);
             Assert.Equal(calendar.Id, OfficeConnection.FolderList[102].UniqueId);
+
+            // An id registered before, as by an earlier import, now stands for the new folder.
+            Assert.True(connection.addFolderTree(101, "Tasks"));
+            Assert.Equal(mailbox.Root.Children.Single(f => f.DisplayName == "Tasks").Id, OfficeConnection.FolderList[101].UniqueId);
         }
     }
 }

@@ -67,7 +67,7 @@ namespace OfficeClassLibrary1
 
 			if (currentFolderId != null)
 			{
-				FolderList.Add(id, currentFolderId);
+				FolderList[id] = currentFolderId;
 				return true;
 			}
 			return false;
