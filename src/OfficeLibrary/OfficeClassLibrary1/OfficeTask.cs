@@ -104,23 +104,23 @@ namespace OfficeClassLibrary1
 
         public void setStatus(int status)
         {
-            if (status == 0)
+            if (status == (int)OfficeTaskStatus.olTaskNotStarted)
             {
                 task.Status = Microsoft.Exchange.WebServices.Data.TaskStatus.NotStarted;
             }
-            else if (status == 1)
+            else if (status == (int)OfficeTaskStatus.olTaskInProgress)
             {
                 task.Status = Microsoft.Exchange.WebServices.Data.TaskStatus.InProgress;
             }
-            else if (status == 2)
+            else if (status == (int)OfficeTaskStatus.olTaskComplete)
             {
                 task.Status = Microsoft.Exchange.WebServices.Data.TaskStatus.Completed;
             }
-            else if (status == 3)
+            else if (status == (int)OfficeTaskStatus.olTaskWaiting)
             {
                 task.Status = Microsoft.Exchange.WebServices.Data.TaskStatus.WaitingOnOthers;
             }
-            else if (status == 4)
+            else if (status == (int)OfficeTaskStatus.olTaskDeferred)
             {
                 task.Status = Microsoft.Exchange.WebServices.Data.TaskStatus.Deferred;
             }
