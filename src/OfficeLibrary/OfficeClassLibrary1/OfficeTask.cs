@@ -50,7 +50,7 @@ namespace OfficeClassLibrary1
 
         public void setPercentComplete(double percentComplete)
         {
-            task.PercentComplete = (double)percentComplete;
+            task.PercentComplete = percentComplete;
         }
 
         public void setDueDate(DateTime dueDate)
@@ -141,7 +141,7 @@ namespace OfficeClassLibrary1
         {
             try
             {
-                task.SetExtendedProperty(new ExtendedPropertyDefinition((int)tag, (MapiPropertyType)dataType), value);
+                task.SetExtendedProperty(new ExtendedPropertyDefinition(tag, (MapiPropertyType)dataType), value);
                 return true;
             }
             catch (Exception)
